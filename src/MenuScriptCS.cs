@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MenuScriptCS : MonoBehaviour {
+	public static bool bOnlineDataLoaded;
+	public static bool bStatisticsLoaded;
+}
