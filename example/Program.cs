@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 
 public static class Program {
-	public static readonly string[] Obstacles = { "DustBin1", "Board", "Barrel" };
+	static readonly string[] Obstacles = { "DustBin1", "Board", "Barrel" };
 
 	public static void Build() {
 		new GameObject("Player").AddComponent<InGameScriptCS>();
