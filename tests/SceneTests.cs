@@ -1,4 +1,4 @@
-// The jobs, through the real scripts in the example's scene on the stand-in engine.
+// The game's behaviour, through the real scripts in the example's scene on the stand-in engine.
 using System;
 using System.IO;
 using System.Linq;
